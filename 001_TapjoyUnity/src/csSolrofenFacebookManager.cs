@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class csSolrofenFacebookManager : MonoBehaviour
+{
+    public static csSolrofenFacebookManager _instance = null;
+
+    public static csSolrofenFacebookManager GetInstance()
+    {
+        if(_instance==null)
+        {
+            // Created lazily on the first call; every later call returns this instance.
+            _instance = new csSolrofenFacebookManager();
+        }
+        return _instance;
+    }
+
+    // Update is called once per frame
+    void Update () {
+	}
+}
