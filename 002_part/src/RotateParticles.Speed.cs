@@ -1,0 +1,5 @@
+public partial class RotateParticles
+{
+    public float magicParticlesRotation;
+    public float mprSpeed;
+}

@@ -1,0 +1,19 @@
+// Stand-in for the Tapjoy ad network's Unity plug-in: the Android binding's install, which shows no ads, and the
+// runtime callbacks class that the game's sample overrides.
+namespace TapjoyUnity.Internal
+{
+    public static class ApiBindingAndroid
+    {
+        public static bool IsInstalled { get; private set; }
+
+        public static void Install() { IsInstalled = true; }
+    }
+}
+
+namespace TapjoyUnity
+{
+    public class TapjoyRuntimeCallbacks
+    {
+        public virtual string GetFyberUserId() { return null; }
+    }
+}
