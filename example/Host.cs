@@ -103,7 +103,11 @@ public class Host
     void Show(string _name)
     {
         IEnumerable<GameObject> roots = _name == null ? Engine.AllObjects().Where(g => g.transform.parent == null) : new[] { Find(_name) };
-        foreach (GameObject root in roots.Where(r => r != null && r.activeInHierarchy)) Show(root, 0);
+        foreach (GameObject root in roots.Where(r => r != null && r.activeInHierarchy))
+        {
+            if (_name != null) mOut.WriteLine("at " + root.transform.localPosition + " turned " + root.transform.localEulerAngles);
+            Show(root, 0);
+        }
     }
 
     void Show(GameObject _go, int _depth)

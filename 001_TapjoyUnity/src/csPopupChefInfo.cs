@@ -38,6 +38,7 @@ public class csPopupChefInfo : MonoBehaviour
     public void RefreshInfo ( )
     {
         csChefBase _chef = csChefController.GetChefController().GetChefFromName( this.mChefKey );
+        _chef.RefreshChefInfo();
         this.mInfoLabel.text = LO.String( "LO_4" ) + _chef.mMakingSpeed + "\n" + LO.String( "LO_20" ) + _chef.mMakingCount + "\n" +
                                LO.String( "LO_21" ) + _chef.mCriPercent + "%\n" + LO.String( "LO_22" ) + _chef.mSuperPercent + "%";
     }
