@@ -436,7 +436,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A real HTTP GET; isDone once the answer (or the failure) is in.</summary>
+    /// <summary>A real HTTP GET; isDone once the answer (or the failure) is in; text is the body, an error's too.</summary>
     public class WWW
     {
         static readonly HttpClient mClient = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -447,7 +447,12 @@ namespace UnityEngine
         {
             mTask = Task.Run(async () =>
             {
-                try { return await mClient.GetStringAsync(_url); }
+                try
+                {
+                    HttpResponseMessage response = await mClient.GetAsync(_url);
+                    if (!response.IsSuccessStatusCode) error = ((int)response.StatusCode).ToString();
+                    return await response.Content.ReadAsStringAsync();
+                }
                 catch (Exception e) { error = e.Message; return string.Empty; }
             });
         }
