@@ -80,7 +80,10 @@ public class DeliveryTests
         Assert.Equal(-100f, player.localPosition.y);
 
         run.mPlayerObject.GetComponent<Collider>().enabled = false;
+        AudioSource bike = System.Array.Find(GameObject.Find("SoundDelegater").GetComponents<AudioSource>(), s => s.clip != null && s.clip.name == "Snd_Mini_Bike_1");
+        Assert.True(bike.isPlaying);
         game.Run("wait 30");
+        Assert.False(bike.isPlaying);
         Assert.Null(Game.Find("MiniGameDelivery(Clone)"));
         Assert.Equal(new BigInteger(4), Game.Cash(csCashItemInfoManager.CashStateType.CashStateType_GEM));
         Assert.Equal("4", Game.Label("GemLabel"));
