@@ -76,7 +76,10 @@ public class DeliveryTests
         game.Run("wait 8", "tap ButtonUp", "tap ButtonUp");
         Transform player = run.mPlayerObject.transform;
         Assert.Equal(100f, player.localPosition.y);
-        game.Run("tap ButtonDown", "tap ButtonDown", "tap ButtonDown");
+        Engine.Key(KeyCode.S);
+        game.Run("wait 0.03");
+        Assert.Equal(0f, player.localPosition.y);
+        game.Run("tap ButtonDown", "tap ButtonDown");
         Assert.Equal(-100f, player.localPosition.y);
 
         run.mPlayerObject.GetComponent<Collider>().enabled = false;

@@ -531,6 +531,7 @@ public class csMinigameDelivery : MonoBehaviour
 		StartCoroutine("GameLoop", leadTimeMoveX);
 		StartCoroutine("SpriteAnimationLoop");
 		StartCoroutine("PoleControlLoop");
+		StartCoroutine("keyCheckLoop");
 
 		time = 20;
 
