@@ -105,7 +105,8 @@ public class Host
         IEnumerable<GameObject> roots = _name == null ? Engine.AllObjects().Where(g => g.transform.parent == null) : new[] { Find(_name) };
         foreach (GameObject root in roots.Where(r => r != null && r.activeInHierarchy))
         {
-            if (_name != null) mOut.WriteLine("at " + root.transform.localPosition + " turned " + root.transform.localEulerAngles);
+            Vector3 turned = root.transform.localEulerAngles;
+            if (_name != null) mOut.WriteLine("at " + root.transform.localPosition + (turned.x != 0 || turned.y != 0 || turned.z != 0 ? " turned " + turned : ""));
             Show(root, 0);
         }
     }

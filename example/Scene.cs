@@ -208,7 +208,7 @@ public static class Scene
             skill.gameObject.AddComponent<Animator>();
             item.mSkillContainer.Add(skill);
         }
-        Wire(item, null, "mPopupChefScout");
+        Wire(item, null, "mPopupChefScout", "mButtonPurchaseAnim");
         item.mButtonPurchaseAnim = item.mPurchaseButton.GetComponent<Animator>();
         Prefab("Prefabs/ui/ChefScoutItem", scoutItem, true);
         popups.mPopupChefScout.mItemPrefab = item;
