@@ -6,7 +6,11 @@ namespace TapjoyUnity.Internal
     {
         public static bool IsInstalled { get; private set; }
 
-        public static void Install() { IsInstalled = true; }
+        public static void Install()
+        {
+            IsInstalled = true;
+            UnityEngine.Debug.Log("Tapjoy: Android binding installed");
+        }
     }
 }
 
