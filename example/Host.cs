@@ -47,6 +47,7 @@ public class Host
             case "prefs": foreach (var pair in PlayerPrefs.All()) mOut.WriteLine(pair.Key + "=" + pair.Value); break;
             default: mOut.WriteLine("unknown command: " + words[0]); break;
         }
+        PlayerPrefs.Save();
     }
 
     /// <summary>A finger on the object (its box's centre, else its position) for one frame, which is also a left click.</summary>

@@ -362,7 +362,7 @@ namespace UnityEngine
         public static void Key(KeyCode _key) { Input.mKeyDown = _key; }
     }
 
-    /// <summary>Saved values, kept in the file that PLAYERPREFS_FILE names from one run to the next.</summary>
+    /// <summary>Saved values, kept in the file that PLAYERPREFS_FILE names from one run to the next; Save writes it.</summary>
     public static class PlayerPrefs
     {
         static SortedDictionary<string, string> mValues;
@@ -382,7 +382,7 @@ namespace UnityEngine
         static SortedDictionary<string, string> Values { get { if (mValues == null) Reload(); return mValues; } }
 
         public static string GetString(string _key, string _default = "") { return Values.TryGetValue(_key, out string v) ? v : _default; }
-        public static void SetString(string _key, string _value) { Values[_key] = _value; Save(); }
+        public static void SetString(string _key, string _value) { Values[_key] = _value; }
         public static void Save() { File.WriteAllText(FilePath, System.Text.Json.JsonSerializer.Serialize(Values)); }
         public static IEnumerable<KeyValuePair<string, string>> All() { return Values; }
     }

@@ -10,8 +10,7 @@ public class csPopupChefScout : MonoBehaviour
 
     public void RefreshChefList ( )
     {
-        while ( this.mGridContainer.transform.childCount > 0 )
-            Destroy( this.mGridContainer.transform.GetChild(0).gameObject );
+        csUTILLHelper.DestroyChildren( this.mGridContainer.transform );
 
         for ( int i = 1 ; i <= csStringUtill.CURRENT_PLAYER_CHEF_MAX_COUNT ; i ++ )
         {

@@ -137,7 +137,7 @@ public class csPopupController : MonoBehaviour
     /// </summary>
     public void RefreshEmpoloyeeList ( )
     {
-        this.ClearRows( this.mEmpoloyeeGrid );
+        csUTILLHelper.DestroyChildren( this.mEmpoloyeeGrid.transform );
         foreach ( Dictionary<string , string> _info in csUpdateController.GetUpdateController().mDisableStaffList )
             this.AddRow( this.mEmpoloyeeGrid , _info["key"] , LO.String( _info["name"] ) + " " + _info["purchase_price"] );
         this.mEmpoloyeeGrid.Reposition();
@@ -174,7 +174,7 @@ public class csPopupController : MonoBehaviour
     /// </summary>
     public void RefreshMaterialList ( )
     {
-        this.ClearRows( this.mMaterialGrid );
+        csUTILLHelper.DestroyChildren( this.mMaterialGrid.transform );
         Dictionary<string , string> _recipe = csGameInfoController.GetGameInfoController().GetChefMakeFoodMaterial( this.mMarketChefKey );
         for ( int i = 1 ; i <= 4 ; i ++ )
         {
@@ -202,12 +202,6 @@ public class csPopupController : MonoBehaviour
         csCashItemInfoManager.GetInstance().SubItemCountCash( csCashItemInfoManager.CashStateType.CashStateType_GOLD , _price , true );
         csCashItemInfoManager.GetInstance().AddItemCount( _matKey , new BigInteger( _info["count"] , 10 ) );
         this.RefreshMaterialList();
-    }
-
-    private void ClearRows ( UIGrid _grid )
-    {
-        while ( _grid.transform.childCount > 0 )
-            Destroy( _grid.transform.GetChild(0).gameObject );
     }
 
     private void AddRow ( UIGrid _grid , string _key , string _text )

@@ -11,8 +11,7 @@ public class csPopupDeleveryController : MonoBehaviour
 
     public void RefreshDeleveryList ( )
     {
-        while ( this.mGridContainer.transform.childCount > 0 )
-            Destroy( this.mGridContainer.transform.GetChild(0).gameObject );
+        csUTILLHelper.DestroyChildren( this.mGridContainer.transform );
 
         List<Dictionary<string , string>> _data = csDeleveryController.GetDeleveryController().GetDeleveryData();
         for ( int i = 0 ; i < _data.Count ; i ++ )

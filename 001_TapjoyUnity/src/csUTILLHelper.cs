@@ -31,4 +31,15 @@ public class csUTILLHelper
         }
     }
 
+    /// <summary>
+    /// Destroys every child of _parent, as a list does before it is built again.
+    /// </summary>
+    public static void DestroyChildren(Transform _parent)
+    {
+        while (_parent.childCount > 0)
+        {
+            Object.Destroy(_parent.GetChild(0).gameObject);
+        }
+    }
+
 }
