@@ -20,8 +20,14 @@ public class FirstRunTests
         Assert.Equal(LO.String("LO_TUTORIAL_3"), Message());
         Assert.Null(Game.Find("NextButton"));
         Assert.Single(Game.Play.mGuestController.mGuestContainer);
-        game.TapUntil("GuestBase(Clone)", () => Message() == LO.String("LO_TUTORIAL_4"));
-        game.TapUntil("LuckyBox(Clone)", () => Message() == LO.String("LO_TUTORIAL_5"));
+        // A staff member in front of the guest or the box leaves the tap to them.
+        GameObject staff = Game.Find("emp_01");
+        staff.transform.position = Game.Find("GuestBase(Clone)").transform.position;
+        game.Run("tap GuestBase(Clone)", "wait 3");
+        Assert.Equal(LO.String("LO_TUTORIAL_4"), Message());
+        staff.transform.position = Game.Find("LuckyBox(Clone)").transform.position;
+        game.Run("tap LuckyBox(Clone)", "wait 0.1");
+        Assert.Equal(LO.String("LO_TUTORIAL_5"), Message());
         Assert.True(Game.Play.GetIsFeverMode());
         game.Run("click Tutorial ButtonActionNext");
         Assert.Equal(LO.String("LO_TUTORIAL_6"), Message());

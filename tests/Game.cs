@@ -51,11 +51,4 @@ public class Game
     public static string Label(string _name) { return Get<UILabel>(_name).text; }
     public static csPlayGameController Play { get { return csPlayGameController.GetPlayGameController(); } }
     public static BigInteger Cash(csCashItemInfoManager.CashStateType _type) { return csCashItemInfoManager.GetInstance().GetItemCountCash(_type); }
-
-    /// <summary>Taps until the condition holds: staff walking in front of the target take the touch, as on a device.</summary>
-    public void TapUntil(string _name, Func<bool> _done)
-    {
-        for (int i = 0; i < 20 && !_done(); i++) Run("tap " + _name, "wait 1");
-        Assert.True(_done(), "tapping " + _name + " did nothing");
-    }
 }

@@ -127,7 +127,7 @@ public class HallTests
         game.Run("wait 5");
         Assert.NotEqual(start.x, Game.Find("emp_01").transform.localPosition.x);
         Assert.Equal("staff_01_head_normal", Game.Get<csEmpCostumeBase>("emp_01").mHead.sprite.name);
-        game.Run("click emp_01 ButtonActionCharacter");
+        game.Run("tap emp_01");
         Assert.Equal("PopupStaffInfo", Game.Play.mPopupController.mCurrentShowedObject.name);
         Assert.Equal(LO.String("LO_EMP_NAME_01"), Game.Label("NameLabel"));
     }
@@ -196,9 +196,12 @@ public class HallTests
         for (int i = 0; i < 50; i++) update.TryToCreateLuckyBox();
         Assert.Equal(3, update.mLuckyBoxContainer.Count);
 
-        game.TapUntil("LuckyBox(Clone)", () => update.mLuckyBoxContainer.Count == 2);
-        BigInteger reward = Gems + Game.Cash(csCashItemInfoManager.CashStateType.CashStateType_HONOR);
-        Assert.InRange(int.Parse(reward.ToString()), 1, 3);
+        game.Run("tap LuckyBox(Clone)");
+        Assert.Equal(2, update.mLuckyBoxContainer.Count);
+        BigInteger honor = Game.Cash(csCashItemInfoManager.CashStateType.CashStateType_HONOR);
+        Assert.InRange(int.Parse((Gems + honor).ToString()), 1, 3);
+        Assert.Equal(Gems.ToString(), Game.Label("GemLabel"));
+        Assert.Equal(honor.ToString(), Game.Label("HonorLabel"));
         Assert.Equal(new BigInteger(1), Items.GetItemCount("CURRENT_MISSION_DAY_TYPE_4"));
         Assert.Equal(new BigInteger(1), Items.GetItemCount("CURRENT_MISSION_TOTAL_TYPE_4"));
 

@@ -131,9 +131,17 @@ public class KitchenTests
         Assert.True(Game.Play.mFeverEffect.activeSelf);
         Assert.Equal("dance", Game.Get<csEmpBase>("emp_01").mAnimator.mLastTrigger);
         Assert.All(Game.Play.mGuestController.mGuestContainer, g => Assert.Equal(180f, g.mSpeed));
-        game.Run("wait 10.1");
+
+        // A guest that leaves as fever ends lets every other guest leave fever too.
+        game.Run("wait 9.9");
+        csGuestBase leaving = Game.Play.mGuestController.mGuestContainer[0];
+        leaving.transform.localPosition = new Vector3(400, 0, 0);
+        leaving.mIsBuying = true;
+        game.Run("wait 0.2");
         Assert.False(Game.Play.GetIsFeverMode());
         Assert.False(Game.Play.mFeverEffect.activeSelf);
+        Assert.True(leaving == null);
+        Assert.All(Game.Play.mGuestController.mGuestContainer, g => Assert.Equal(1f, g.mAnimator.speed));
     }
 
     [Fact]

@@ -96,13 +96,15 @@ public class ProgressTests
     }
 
     [Fact]
-    public void SellingFoodTakesStockFromTheChefsInOrder()
+    public void SellingFoodTakesStockFromTheChefsInOrderAndPaysItsPrice()
     {
-        new Game("FOOD_COUNT_chef_01=3", "FOOD_COUNT_chef_02=10", "FOOD_COUNT_chef_03=4").Run("wait 0.1");
+        new Game("FOOD_COUNT_chef_01=3", "FOOD_COUNT_chef_02=10", "FOOD_COUNT_chef_03=4", "CASH_GOLD=30").Run("wait 0.1");
         csGameInfoController info = csGameInfoController.GetGameInfoController();
         Update.TryToPurchaseFood(5);
         Assert.Equal(new BigInteger(0), info.GetFoodCount("chef_01"));
         Assert.Equal(new BigInteger(8), info.GetFoodCount("chef_02"));
+        Assert.Equal("140", Game.Label("GoldLabel"));
+        Assert.Null(Game.Find("FoodItem01"));
         Update.TryToPurchaseFood(8);
         Assert.Equal(new BigInteger(0), info.GetFoodCount("chef_02"));
         Assert.Equal(new BigInteger(4), info.GetFoodCount("chef_03"));
@@ -139,8 +141,8 @@ public class ProgressTests
     [Fact]
     public void AdBindingIsInstalledAtStartAndTheFyberIdIsEmpty()
     {
-        new Game("done");
-        Assert.True(TapjoyUnity.Internal.ApiBindingAndroid.IsInstalled);
-        Assert.Equal(string.Empty, new TapjoyUnity.TapjoyCallbacksSample().GetFyberUserId());
+        string log = new Game("done").Out.ToString();
+        Assert.Contains("Tapjoy: Android binding installed", log);
+        Assert.Contains("Tapjoy: Fyber user id \"\"", log);
     }
 }

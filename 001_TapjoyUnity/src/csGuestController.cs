@@ -112,7 +112,7 @@ public class csGuestController : MonoBehaviour
     
     public void SettingFeverMode(bool _isFever)
     {
-        for(int i = 0; i < mGuestContainer.Count; i++)
+        for(int i = mGuestContainer.Count - 1; i >= 0; i--)
         {
             csGuestBase guest = mGuestContainer[i];
             guest.SettingFeverMode(_isFever);

@@ -65,13 +65,13 @@ public class csLuckyBoxBase : csPoolingObjectBase
 			_obj.GetComponent<csPopGetGoldBase>().SettingData(amount.ToString(), mBalloonPivot.transform, 1, csPopGetGoldBase.CashType.CashType_Gem);
 
 			//지급
-			csCashItemInfoManager.GetInstance().AddItemCountCash(csCashItemInfoManager.CashStateType.CashStateType_GEM, amount);
+			csCashItemInfoManager.GetInstance().AddItemCountCash(csCashItemInfoManager.CashStateType.CashStateType_GEM, amount, true);
 		}
 		else
 		{
 			_obj.GetComponent<csPopGetGoldBase>().SettingData(amount.ToString(), mBalloonPivot.transform, 1, csPopGetGoldBase.CashType.CashType_Honor);
 			//지급
-			csCashItemInfoManager.GetInstance().AddItemCountCash(csCashItemInfoManager.CashStateType.CashStateType_HONOR, amount);
+			csCashItemInfoManager.GetInstance().AddItemCountCash(csCashItemInfoManager.CashStateType.CashStateType_HONOR, amount, true);
 
 		}
 

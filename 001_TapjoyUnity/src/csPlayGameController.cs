@@ -43,8 +43,8 @@ public class csPlayGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// A touch on a csEventListener in the hall is sent to it as "InGameTouch", unless a popup or the
-    /// mini-game covers the hall.
+    /// A touch in the hall is sent to the nearest guest or lucky box under it as "InGameTouch", else to a
+    /// staff member under it as "TouchAction", unless a popup or the mini-game covers the hall.
     /// </summary>
     void Update ( )
     {
@@ -57,13 +57,23 @@ public class csPlayGameController : MonoBehaviour
             if ( _touch.phase != TouchPhase.Began )
                 continue;
 
-            RaycastHit _hit;
-            if ( Physics.Raycast( this.mCamearaContainer[0].ScreenPointToRay( _touch.position ) , out _hit ) )
+            RaycastHit[] _hits = Physics.RaycastAll( this.mCamearaContainer[0].ScreenPointToRay( _touch.position ) );
+            System.Array.Sort( _hits , ( _a , _b ) => _a.distance.CompareTo( _b.distance ) );
+            csEmpBase _staff = null;
+            csEventListener _target = null;
+            foreach ( RaycastHit _hit in _hits )
             {
                 csEventListener _listener = _hit.collider.gameObject.GetComponent<csEventListener>();
-                if ( _listener != null )
-                    _listener.Listener( "InGameTouch" );
+                if ( _listener is csEmpBase && _staff == null )
+                    _staff = (csEmpBase)_listener;
+                else if ( _listener != null && !( _listener is csEmpBase ) && _target == null )
+                    _target = _listener;
             }
+
+            if ( _target != null )
+                _target.Listener( "InGameTouch" );
+            else if ( _staff != null )
+                _staff.Listener( "TouchAction" );
         }
     }
 

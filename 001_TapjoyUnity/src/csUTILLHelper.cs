@@ -36,9 +36,9 @@ public class csUTILLHelper
     /// </summary>
     public static void DestroyChildren(Transform _parent)
     {
-        while (_parent.childCount > 0)
+        for (int i = _parent.childCount - 1; i >= 0; i--)
         {
-            Object.Destroy(_parent.GetChild(0).gameObject);
+            Object.Destroy(_parent.GetChild(i).gameObject);
         }
     }
 

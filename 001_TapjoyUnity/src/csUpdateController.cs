@@ -708,6 +708,8 @@ public class csUpdateController : MonoBehaviour
         if ( _sellPrice > 0 )
         {
             GameObject _playGameController = GameObject.Find("PlayGameController");
+            csCashItemInfoManager.GetInstance().AddItemCountCash( csCashItemInfoManager.CashStateType.CashStateType_GOLD , _sellPrice , true );
+            RefreshGameState( UpdateType.UpdateType_FoodItemList );
         }
     }
 }
