@@ -64,9 +64,12 @@ public class csPlayGameController : MonoBehaviour
             foreach ( RaycastHit _hit in _hits )
             {
                 csEventListener _listener = _hit.collider.gameObject.GetComponent<csEventListener>();
-                if ( _listener is csEmpBase && _staff == null )
-                    _staff = (csEmpBase)_listener;
-                else if ( _listener != null && !( _listener is csEmpBase ) && _target == null )
+                if ( _listener is csEmpBase )
+                {
+                    if ( _staff == null )
+                        _staff = (csEmpBase)_listener;
+                }
+                else if ( _listener != null && _target == null )
                     _target = _listener;
             }
 
