@@ -32,6 +32,7 @@ namespace UnityEngine
         /// <summary>Empties the scene, the clock, the prefabs and the input, as a fresh start of the player.</summary>
         public static void Reset()
         {
+            foreach (GameObject g in AllObjects().ToList()) foreach (Object o in g.mComponents.Prepend<Object>(g)) o.mDestroyed = true;
             mRoots.Clear(); mInvokes.Clear(); mCoroutines.Clear(); mDelayedDestroys.Clear(); mOverlaps.Clear();
             Resources.mAssets.Clear();
             mTime = 0; Time.time = 0; Time.deltaTime = 0;

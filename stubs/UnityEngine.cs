@@ -17,11 +17,11 @@ namespace UnityEngine
 
         public virtual string name { get { return mName; } set { mName = value; } }
 
-        // As in Unity, a destroyed object compares equal to null.
+        // As in Unity, a destroyed object, or a component made with new and on no GameObject, compares equal to null.
         public static bool operator ==(Object _a, Object _b)
         {
-            bool aNull = ReferenceEquals(_a, null) || _a.mDestroyed;
-            bool bNull = ReferenceEquals(_b, null) || _b.mDestroyed;
+            bool aNull = ReferenceEquals(_a, null) || _a.mDestroyed || (_a is Component ca && ca.mGameObject == null);
+            bool bNull = ReferenceEquals(_b, null) || _b.mDestroyed || (_b is Component cb && cb.mGameObject == null);
             if (aNull || bNull) return aNull && bNull;
             return ReferenceEquals(_a, _b);
         }

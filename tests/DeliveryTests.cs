@@ -26,6 +26,14 @@ public class DeliveryTests
         Assert.Equal("김밥" + LO.String("LO_36"), row.mTitleLabel.text);
         Assert.Equal("icon_food_01_01", row.mItemSprite1.spriteName);
         Assert.Equal(Orders.mDeleveryContainer[0]["DISTANCE"], row.mDistanceLabel.text);
+        Assert.False(row.mItemSprite2.gameObject.activeSelf);
+        Dictionary<string, string> twoFoods = Order("GEM", "3");
+        twoFoods["CHEF_TYPE_2"] = "chef_02";
+        twoFoods["CHEF_TYPE_2_COUNT"] = "1";
+        row.SettingData(twoFoods, 0);
+        Assert.True(row.mItemSprite2.gameObject.activeSelf && row.mItemCount2.gameObject.activeSelf);
+        Assert.Equal("icon_food_02_01", row.mItemSprite2.spriteName);
+        row.SettingData(Orders.mDeleveryContainer[0], 0);
         string shown = row.mTimeLabel.text;
         game.Run("wait 1");
         Assert.NotEqual(shown, row.mTimeLabel.text);
@@ -90,6 +98,15 @@ public class DeliveryTests
         Assert.Null(Game.Find("MiniGameDelivery(Clone)"));
         Assert.Equal(new BigInteger(4), Game.Cash(csCashItemInfoManager.CashStateType.CashStateType_GEM));
         Assert.Equal("4", Game.Label("GemLabel"));
+
+        // A reward of two kinds keeps both base amounts.
+        Game.Play.StartMiniGame(new Dictionary<string, string> { ["GOLD"] = "500", ["GEM"] = "2" });
+        run = Game.Get<csMinigameDelivery>("MiniGameDelivery(Clone)");
+        Assert.Equal("500", run.mRewardLabel_Gold.text);
+        Assert.Equal("2", run.mRewardLabel_Gem.text);
+        run.mPlayerObject.GetComponent<Collider>().enabled = false;
+        game.Run("wait 35");
+        Assert.Equal(new BigInteger(6), Game.Cash(csCashItemInfoManager.CashStateType.CashStateType_GEM));
     }
 
     [Fact]

@@ -85,6 +85,9 @@ public class FirstRunTests
         title.mValue = "10";
         game.Run("wait 1", "click PlayGameController PressChefAction INFO=0");
         Assert.Equal("레벨 업! 명예 10개를 받았어요.", title.GetComponent<UILabel>().text);
+        // The localization and Facebook managers are made once and kept.
+        Assert.Single(Engine.AllObjects(), g => g.name == "KO(Clone)");
+        Assert.Same(csSolrofenFacebookManager.GetInstance(), csSolrofenFacebookManager.GetInstance());
     }
 
     [Fact]

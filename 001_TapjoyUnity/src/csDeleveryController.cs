@@ -91,6 +91,10 @@ public class csDeleveryController : MonoBehaviour
         if (percent <= deleveryPercent)
         {
             Dictionary<string, string> eventData = CreateDeleveryEvent();
+            if (eventData == null)
+            {
+                return;
+            }
             mDeleveryContainer.Add(eventData);
 
             RefreshPopupState();

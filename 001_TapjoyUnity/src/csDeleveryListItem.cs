@@ -94,6 +94,8 @@ public class csDeleveryListItem : MonoBehaviour {
 			
 			string				_spriteKey2		= _foodKey2.Replace( "chef", "icon_food" );
 			mItemSprite2.spriteName				= _spriteKey2;
+			mItemSprite2.gameObject.SetActive( true );
+			mItemCount2.gameObject.SetActive( true );
 			
 			
 			_titleF1			+= "," + csTableManager.GetInstance().GetDataFromTable( csTableManager.TableKey.TableKey_FoodInfo, _foodKey2, "name" );

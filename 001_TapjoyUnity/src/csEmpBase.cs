@@ -248,6 +248,10 @@ public class csEmpBase : csEventListener {
 		rewardInfo ["TYPE"] = "GEM";
 		rewardInfo ["REWARD"] = result;
 
+		if (mRewardInfoObject != null) {
+			return;
+		}
+
 		mRewardInfoObject = csPoolingController.GetPoolingController().GetPoolingObject(csPoolingController.PoolingTag.PoolingTag_RewardToStaff);
 		mRewardInfoObject.GetComponent<csPopStaffGetReward>().SettingData(this, mBalloonPivot.transform, rewardInfo);
 	}

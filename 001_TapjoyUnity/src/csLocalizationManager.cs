@@ -4,9 +4,9 @@ public class csLocalizationManager : MonoBehaviour {
 
     public static csLocalizationManager _instance = null;
 
-    private csLocalizationManager()
+    void Awake()
     {
-        // Every construction instantiates the Texts/KO resource, so a second instance would create
+        // Every instance instantiates the Texts/KO resource, so a second instance would create
         // a duplicate.
         GameObject.Instantiate(Resources.Load("Texts/KO"));
     }
@@ -16,7 +16,7 @@ public class csLocalizationManager : MonoBehaviour {
         if (_instance == null)
         {
             // Created only on the first call; later calls reuse it.
-            _instance = new csLocalizationManager();
+            _instance = new GameObject("csLocalizationManager").AddComponent<csLocalizationManager>();
         }
             
         return _instance;

@@ -178,12 +178,12 @@ public class csMinigameDelivery : MonoBehaviour
 			mRewardLabel_Gold.text = csStringNumberConverter.ConvertStringToAlphabet(new BigInteger(mRewardInfo["GOLD"], 10), 1);
 			mRewardAmount_Gold = new BigInteger(mRewardInfo["GOLD"], 10);
 		}
-		else if (mRewardInfo.ContainsKey("GEM"))
+		if (mRewardInfo.ContainsKey("GEM"))
 		{
 			mRewardLabel_Gem.text = mRewardInfo["GEM"];
 			mRewardAmount_Gem = new BigInteger(mRewardInfo["GEM"], 10);
 		}
-		else if (mRewardInfo.ContainsKey("HONOR"))
+		if (mRewardInfo.ContainsKey("HONOR"))
         {
 			mRewardLabel_Honor.text = mRewardInfo["HONOR"];
 			mRewardAmount_Honor = new BigInteger(mRewardInfo["HONOR"], 10);

@@ -31,7 +31,7 @@ public class csMinigameDeliveryHurdle : MonoBehaviour
 				break;
 		}
 
-		mTransform.position = move;
+		mTransform.localPosition = move;
 		gameObject.SetActive(true);
 		StartCoroutine(MoveLoop());
 
@@ -59,7 +59,7 @@ public class csMinigameDeliveryHurdle : MonoBehaviour
 
 		yield return null;
 
-		Vector3 movePosition = mTransform.position;
+		Vector3 movePosition = mTransform.localPosition;
 
 
 		while (true)

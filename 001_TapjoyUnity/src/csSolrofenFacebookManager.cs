@@ -9,7 +9,7 @@ public class csSolrofenFacebookManager : MonoBehaviour
         if(_instance==null)
         {
             // Created lazily on the first call; every later call returns this instance.
-            _instance = new csSolrofenFacebookManager();
+            _instance = new GameObject("csSolrofenFacebookManager").AddComponent<csSolrofenFacebookManager>();
         }
         return _instance;
     }

@@ -170,8 +170,9 @@ public class csUpdateController : MonoBehaviour
         JSONObject _jsonMain = new JSONObject ( resultString );
 
         // Quotes are stripped so the status matches whether the server sends it as a number or a
-        // string. Any status other than "1" leaves the day unchanged.
-        string _status = _jsonMain.GetField ( "status" ).ToString().Replace ( "\"" , string.Empty );
+        // string. A missing status, or any status other than "1", leaves the day unchanged.
+        JSONObject _statusObject = _jsonMain.GetField ( "status" );
+        string _status = ( _statusObject == null ) ? string.Empty : _statusObject.ToString().Replace ( "\"" , string.Empty );
         if ( _status == "1" )
         {
             JSONObject _dataObject = _jsonMain.GetField ( "data" );
@@ -481,8 +482,8 @@ public class csUpdateController : MonoBehaviour
                 // The reward is always 10 HONOR, whatever the table's reward column holds.
                 this.GetPlayerLevelUpReward("10");
                 // Clearing the cache makes the next call reload the thresholds for the new level.
-                // The cache is kept when the level after this one would be 1000 or more.
-                if ( _next < 1000 )
+                // The cache is kept once the new level reaches 1000.
+                if ( _level < 1000 )
                 {
                     this.mUpdateInfoContainer.Remove("NEXT_PLAYER_LEV_EXP");
                     this.mUpdateInfoContainer.Remove("NEXT_PLAYER_LEV_REWARD");
