@@ -483,7 +483,7 @@ public class csUpdateController : MonoBehaviour
                 this.GetPlayerLevelUpReward("10");
                 // Clearing the cache makes the next call reload the thresholds for the new level.
                 // The cache is kept once the new level reaches 1000.
-                if ( _level < 1000 )
+                if ( _next <= 1000 )
                 {
                     this.mUpdateInfoContainer.Remove("NEXT_PLAYER_LEV_EXP");
                     this.mUpdateInfoContainer.Remove("NEXT_PLAYER_LEV_REWARD");
