@@ -1,8 +1,8 @@
-// Stand-in for JSONObject (namespace Valvivel.JSON), a JSON library of the Unity asset store: the members the game
+// Stand-in for JSONObject (namespace Defective.JSON), a JSON library of the Unity asset store: the members the game
 // calls, with the parsing handed on to System.Text.Json.
 using System.Text.Json;
 
-namespace Valvivel.JSON
+namespace Defective.JSON
 {
     public class JSONObject
     {

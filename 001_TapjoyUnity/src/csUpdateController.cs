@@ -1,7 +1,7 @@
 using System ;
 using System.Collections ;
 using System.Collections.Generic ;
-using Valvivel.JSON ;
+using Defective.JSON ;
 using UnityEngine ;
 using UnityEngine.UI ;
 
