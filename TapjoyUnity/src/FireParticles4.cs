@@ -16,7 +16,7 @@ public partial class FireParticles4 : MonoBehaviour
             if(Physics.Raycast(ray, out _5hit4,  200 ))
             {
                 GameObject clone;
-                clone = (GameObject)Instantiate((Object)ParticleA, _5hit4.point, Quaternion.identity);
+                clone = (GameObject)Instantiate(ParticleA, _5hit4.point, Quaternion.identity);
                 Destroy(clone, 12);
             }
         }

@@ -128,7 +128,7 @@ public class csChefBase : MonoBehaviour {
 
 		// refresh state 
 		if(IsInvoking("TryToWorking") == false && IsInvoking("WorkingDone") == false)
-			Invoke ("TryToWorking", (float)0);
+			Invoke ("TryToWorking", 0f);
 	}
 
 	public void RefresCostumeState()
@@ -197,13 +197,13 @@ public class csChefBase : MonoBehaviour {
 				// While material is short, or while still working, this retries once a second. The
 				// IsInvoking guard keeps retries from stacking.
 				if(IsInvoking("TryToWorking") == false)
-					Invoke ("TryToWorking", (float)1);
+					Invoke ("TryToWorking", 1f);
 			}
 		}
 		else
 		{
 			if(IsInvoking("TryToWorking") == false)
-				Invoke ("TryToWorking", (float)1);
+				Invoke ("TryToWorking", 1f);
 		}
 	}
 
@@ -442,7 +442,7 @@ public class csChefBase : MonoBehaviour {
 			ShowParticle();
 			
 			if(IsInvoking("CancelSuperMode") == false)
-				Invoke("CancelSuperMode", (float)5);
+				Invoke("CancelSuperMode", 5f);
 
 			csPlayGameController.GetPlayGameController().ShowSuperModeChef(mCurrentChefKey);			
 			csSoundDelegater.PlayEffect("Snd_Chef_SuperMode");

@@ -17,7 +17,7 @@ public class csGameObjectManager
     public GameObject GetGameObjectFromPrefabString ( string _name , string _folder )
     {
         GameObject _prefab = Resources.Load( "Prefabs/" + _folder + "/" + _name ) as GameObject;
-        return (GameObject)GameObject.Instantiate( _prefab );
+        return GameObject.Instantiate( _prefab );
     }
 
     /// <summary>

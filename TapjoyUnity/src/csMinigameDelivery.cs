@@ -62,13 +62,13 @@ public class csMinigameDelivery : MonoBehaviour
 
 	public GameObject mInGameObjectContainer;
 
-	private BigInteger mRewardOffset_Gem = (BigInteger)0;
-	private BigInteger mRewardOffset_Honor = (BigInteger)0;
-	private BigInteger mRewardOffset_Gold = (BigInteger)0;
+	private BigInteger mRewardOffset_Gem = 0;
+	private BigInteger mRewardOffset_Honor = 0;
+	private BigInteger mRewardOffset_Gold = 0;
 
-	private BigInteger mRewardAmount_Gem = (BigInteger)0;
-	private BigInteger mRewardAmount_Honor = (BigInteger)0;
-	private BigInteger mRewardAmount_Gold = (BigInteger)0;
+	private BigInteger mRewardAmount_Gem = 0;
+	private BigInteger mRewardAmount_Honor = 0;
+	private BigInteger mRewardAmount_Gold = 0;
 	/// <summary>
 	/// Stops the timer, spawn and scroll loops so none keeps running on a disabled minigame.
 	/// </summary>
@@ -206,7 +206,7 @@ public class csMinigameDelivery : MonoBehaviour
 		{
 			// HONOR_OFFSET goes through int.Parse, so it must fit in an int, unlike the other
 			// offsets.
-			mRewardOffset_Honor = ((int)int.Parse(mRewardInfo["HONOR_OFFSET"]));
+			mRewardOffset_Honor = int.Parse(mRewardInfo["HONOR_OFFSET"]);
 		}
 	}
 
@@ -280,11 +280,11 @@ public class csMinigameDelivery : MonoBehaviour
 				break;
 			case "GEM":
 				mRewardAmount_Gem += mRewardOffset_Gem;
-				mRewardLabel_Gem.text = ((BigInteger)mRewardAmount_Gem).ToString();
+				mRewardLabel_Gem.text = mRewardAmount_Gem.ToString();
 				break;
 			case "HONOR":
 				mRewardAmount_Honor += mRewardOffset_Honor;
-				mRewardLabel_Honor.text = ((BigInteger)mRewardAmount_Honor).ToString();
+				mRewardLabel_Honor.text = mRewardAmount_Honor.ToString();
 				break;
 		}
 	}
@@ -421,7 +421,7 @@ public class csMinigameDelivery : MonoBehaviour
 	{
 
 		// Each spawned item has about a 20% chance to be a collectible instead of an obstacle.
-		if (UnityEngine.Random.Range(0f,1f) <= (float)0.2f)
+		if (UnityEngine.Random.Range(0f,1f) <= 0.2f)
 		{
 			// The pool is used round-robin and the index wraps after use. An item still on screen
 			// can be taken again and moved back to the right edge.
@@ -525,7 +525,7 @@ public class csMinigameDelivery : MonoBehaviour
 
 		// The time to cover 720 units at run speed, e.g. 7.2 s at 100 units/s. It is used as the
 		// spawn cutoff.
-		float leadTimeMoveX = (((float)(720f) / mPlayerMoveSpeedPerSec));
+		float leadTimeMoveX = 720f / mPlayerMoveSpeedPerSec;
 
 
 		StartCoroutine("GameLoop", leadTimeMoveX);

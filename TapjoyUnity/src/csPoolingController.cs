@@ -47,7 +47,7 @@ public class csPoolingController : MonoBehaviour
             return _object;
         }
 
-        GameObject _newObject = (GameObject)GameObject.Instantiate( this.mPrefabContainer[(int)_tag] );
+        GameObject _newObject = GameObject.Instantiate( this.mPrefabContainer[(int)_tag] );
         _newObject.SetActive(false);
         _newObject.transform.parent = this.transform;
         this.mTagContainer[_newObject] = _tag;

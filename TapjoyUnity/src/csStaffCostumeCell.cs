@@ -13,8 +13,8 @@ public class csStaffCostumeCell : MonoBehaviour
 	public UILabel mPriceLabel;
 	public UIButton mPurchaseButton;
 	public int mIndex;
-	public UnityEngine.GameObject mPurchaseInfoBase;
-	public UnityEngine.GameObject mPurchasedInfoBase;
+	public GameObject mPurchaseInfoBase;
+	public GameObject mPurchasedInfoBase;
 
 	public csPopupStaffInfo mPopupStaffInfo;
 	public string mCharKey = string.Empty;

@@ -464,7 +464,7 @@ public class csUpdateController : MonoBehaviour
             }
             else
             {
-                csStringUtill.UpdatePlayerExp (csStringNumberConverter.GetDevideBigInteger(_my, _need, (int)2).ToString());
+                csStringUtill.UpdatePlayerExp (csStringNumberConverter.GetDevideBigInteger(_my, _need, 2).ToString());
             }
         
             // The level rises by at most one per call, even if the experience passes several
