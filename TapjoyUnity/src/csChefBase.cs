@@ -150,13 +150,13 @@ public class csChefBase : MonoBehaviour {
 				string minSpeed = mMakingSpeed.Split('~')[0];
 				string maxSpeed =mMakingSpeed.Split('~')[1];
 				
-				float tempFloat1 = float.Parse(minSpeed);
-				float tempFloat2 = float.Parse(maxSpeed);				
+				float makingMinSpeed = float.Parse(minSpeed);
+				float makingMaxSpeed = float.Parse(maxSpeed);				
 				
 				// Float Random.Range includes both ends. Only the first matching boost applies,
 				// and fever wins. From a roll of 12s: fever gives 4s, the speed buff 6s, super
 				// mode 7.92s.
-				float makingSpeed = UnityEngine.Random.Range(tempFloat1, tempFloat2);
+				float makingSpeed = UnityEngine.Random.Range(makingMinSpeed, makingMaxSpeed);
 				if(csPlayGameController.GetPlayGameController().GetIsFeverMode() == true)
 				{
 					makingSpeed = makingSpeed/3.0f;
@@ -414,9 +414,7 @@ public class csChefBase : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(_delay);
 
-		int nCount = _count;
-		
-		csGameInfoController.GetGameInfoController().AddFoodCount(mCurrentChefKey, new BigInteger(nCount));
+		csGameInfoController.GetGameInfoController().AddFoodCount(mCurrentChefKey, new BigInteger(_count));
 		csPlayGameController.GetPlayGameController().mStandFoodController.RefreshFoodList();
 		
 		//
@@ -426,7 +424,7 @@ public class csChefBase : MonoBehaviour {
 		string foodIconKey = mCurrentChefKey + "_" + chefSuperLev;
 		foodIconKey = foodIconKey.Replace("chef", "icon_food");
 		
-		ShowFoodInfo(foodIconKey, nCount.ToString());
+		ShowFoodInfo(foodIconKey, _count.ToString());
 	}
 	
 	public void TryToSuperMode()

@@ -241,17 +241,17 @@ public class csGuestBase : csEventListener
         // possible. It falls back to any hired chef.
         if (_compulsion == true)
         {
-            List<string> testItem = new List<string>();
+            List<string> chefsWithStock = new List<string>();
             for (int i = 0; i < employeeChef.Count; i++)
             {
-                string tkey = employeeChef[i];
-                if (csGameInfoController.GetGameInfoController().GetFoodCount(tkey) > 0)
+                string chefKey = employeeChef[i];
+                if (csGameInfoController.GetGameInfoController().GetFoodCount(chefKey) > 0)
                 {
-                    testItem.Add(tkey);
+                    chefsWithStock.Add(chefKey);
                 }
             }
 
-            if (testItem.Count == 0)
+            if (chefsWithStock.Count == 0)
             {
                 int requestIndex = UnityEngine.Random.Range(0, employeeChef.Count);
                 requestChefItem = employeeChef[requestIndex];
@@ -260,8 +260,8 @@ public class csGuestBase : csEventListener
             }
             else
             {
-                int requestIndex = UnityEngine.Random.Range(0, testItem.Count);
-                requestChefItem = testItem[requestIndex];
+                int requestIndex = UnityEngine.Random.Range(0, chefsWithStock.Count);
+                requestChefItem = chefsWithStock[requestIndex];
 
                 requestCategoryItem = csGameInfoController.GetGameInfoController().GetFoodKeyFromChef(requestChefItem);
                 count = csGameInfoController.GetGameInfoController().GetFoodCount(requestChefItem);
@@ -536,7 +536,6 @@ public class csGuestBase : csEventListener
     public int GetEnableEatingFood()
     {
         int baseMultiplier = 1 + csChefController.GetChefController().GetEnableChefCount() + csStaffController.GetStaffController().GetCurrentEnableStaffCount();
-        int halfBaseMultiplier = baseMultiplier / 2;
         int maximumCount = (int)(baseMultiplier * 1.5f);
         return UnityEngine.Random.Range(baseMultiplier, maximumCount);
     }

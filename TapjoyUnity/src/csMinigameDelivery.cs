@@ -425,7 +425,7 @@ public class csMinigameDelivery : MonoBehaviour
 		{
 			// The pool is used round-robin and the index wraps after use. An item still on screen
 			// can be taken again and moved back to the right edge.
-			int test = mGoodsIdx++;
+			int index = mGoodsIdx++;
 
 			if (mGoodsIdx >= mGoodsList.Count)
 			{
@@ -436,21 +436,21 @@ public class csMinigameDelivery : MonoBehaviour
 			switch(UnityEngine.Random.Range(0,100) % 3)
             {
 				case 0:
-					mGoodsList[test].SetHurdleName("Ui_Money_Dia");
+					mGoodsList[index].SetHurdleName("Ui_Money_Dia");
 					break;
 				case 1:
-					mGoodsList[test].SetHurdleName("Ui_Icon_Gold");
+					mGoodsList[index].SetHurdleName("Ui_Icon_Gold");
 					break;
 				case 2:
-					mGoodsList[test].SetHurdleName("Ui_Icon_Badge");
+					mGoodsList[index].SetHurdleName("Ui_Icon_Badge");
 					break;
             }
-			return mGoodsList[test];
+			return mGoodsList[index];
 
 		}
 		else
 		{
-			int test = mHurdleIdx++;
+			int index = mHurdleIdx++;
 
 			if (mHurdleIdx >= mHurdleList.Count)
 			{
@@ -459,16 +459,16 @@ public class csMinigameDelivery : MonoBehaviour
 			switch (UnityEngine.Random.Range(0, 100) % 3)
 			{
 				case 0:
-					mHurdleList[test].SetHurdleName("Ui_Minegame_Obstacle1");
+					mHurdleList[index].SetHurdleName("Ui_Minegame_Obstacle1");
 					break;
 				case 1:
-					mHurdleList[test].SetHurdleName("Ui_Minegame_Obstacle2");
+					mHurdleList[index].SetHurdleName("Ui_Minegame_Obstacle2");
 					break;
 				case 2:
-					mHurdleList[test].SetHurdleName("Ui_Minegame_Obstacle3");
+					mHurdleList[index].SetHurdleName("Ui_Minegame_Obstacle3");
 					break;
 			}
-			return mHurdleList[test];
+			return mHurdleList[index];
 
 
 		}

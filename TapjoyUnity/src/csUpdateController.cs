@@ -476,8 +476,6 @@ public class csUpdateController : MonoBehaviour
                 
                 BigInteger _level = new BigInteger (csStringUtill.GetPlayerLevel() , 10 );
                 BigInteger _next = _level + 1 ;
-                
-                string _string = this.mUpdateInfoContainer["NEXT_PLAYER_LEV_REWARD"];
 
                 // The reward is always 10 HONOR, whatever the table's reward column holds.
                 this.GetPlayerLevelUpReward("10");
@@ -708,7 +706,6 @@ public class csUpdateController : MonoBehaviour
         
         if ( _sellPrice > 0 )
         {
-            GameObject _playGameController = GameObject.Find("PlayGameController");
             csCashItemInfoManager.GetInstance().AddItemCountCash( csCashItemInfoManager.CashStateType.CashStateType_GOLD , _sellPrice , true );
             RefreshGameState( UpdateType.UpdateType_FoodItemList );
         }
