@@ -14,6 +14,4 @@ public partial class RotateParticles : MonoBehaviour
         transform.Rotate (0,mprSpeed * magicParticlesRotation * Time.deltaTime,0);
 
     }
-
-    public void Main() {}
 }
