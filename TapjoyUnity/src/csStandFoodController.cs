@@ -39,7 +39,7 @@ public class csStandFoodController : csEventListener {
 		bool						_isUpper		= false;
 		List<csFoodItem>			_currentList	= new List<csFoodItem>();
 		// mFoodContainer needs at least 12 entries: index i-1 holds chef_01 to chef_12.
-		for ( int i = 1; i <= 12; i++ ) {
+		for ( int i = 1; i <= csStringUtill.CURRENT_PLAYER_CHEF_MAX_COUNT; i++ ) {
 			string 					_chefKey			= "chef_" + i.ToString().PadLeft(2, '0');
 			BigInteger				_foodCount			= csGameInfoController.GetGameInfoController().GetFoodCount( _chefKey );
 			GameObject				_currentContainer	= mFoodContainer[i-1];
@@ -84,7 +84,7 @@ public class csStandFoodController : csEventListener {
 		
 		// Despite its name, this sums food counts over all 12 chefs.
 		BigInteger	_expensiveFoodPrice	= 0;
-		for ( int i = 1; i <= 12; i++ ) {
+		for ( int i = 1; i <= csStringUtill.CURRENT_PLAYER_CHEF_MAX_COUNT; i++ ) {
 			string 					_chefKey			= "chef_" + i.ToString().PadLeft(2, '0');
 			_expensiveFoodPrice							+= csGameInfoController.GetGameInfoController().GetFoodCount( _chefKey );
 		}

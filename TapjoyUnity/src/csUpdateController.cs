@@ -675,7 +675,7 @@ public class csUpdateController : MonoBehaviour
         BigInteger _sellItemCount = _itemCount;
         BigInteger _sellPrice = 0 ;
         
-        for ( int _memberCount = 1 ; _memberCount <= 12 ; _memberCount ++ )
+        for ( int _memberCount = 1 ; _memberCount <= csStringUtill.CURRENT_PLAYER_CHEF_MAX_COUNT ; _memberCount ++ )
         {
             string _chefKey = "chef_" + _memberCount.ToString().PadLeft(2 , '0' );
             
