@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// D1 orders and the delivery popup, D2 the delivery run.
+// Delivery orders and the delivery popup; the delivery run.
 public class DeliveryTests
 {
     static csDeleveryController Orders { get { return csDeleveryController.GetDeleveryController(); } }

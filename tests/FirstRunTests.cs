@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// T1 tutorial, T2 localized text, T3 helper animation.
+// The tutorial, localized text, the helper animation.
 public class FirstRunTests
 {
     static string Message() { return Game.Label("MessageLabel"); }

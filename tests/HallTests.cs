@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// H1 guests, H2 the food stand, H3 staff, H4 staff costumes, H5 hiring staff, H6 lucky boxes.
+// Guests, the food stand, staff, staff costumes, hiring staff, lucky boxes.
 public class HallTests
 {
     static csGameInfoController Info { get { return csGameInfoController.GetGameInfoController(); } }

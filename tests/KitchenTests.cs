@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// K1 cooking, K2 hiring a chef, K3 chef costumes, K4 fever, K5 materials and the market.
+// Cooking, hiring a chef, chef costumes, fever, materials and the market.
 public class KitchenTests
 {
     static csGameInfoController Info { get { return csGameInfoController.GetGameInfoController(); } }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// P1 day change, P2 missions, P3 level, P4 selling food, X1 particles, X2 the ad network.
+// Day change, missions, level, selling food, particles, the ad network.
 public class ProgressTests
 {
     static readonly string Today = DateTime.Now.ToString("yyyy-MM-dd");
